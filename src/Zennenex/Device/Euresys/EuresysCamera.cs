@@ -83,6 +83,7 @@ namespace Zennenex.Device.Euresys
             {
                 msg = "离线模式启动无初始化";
                 AsyncMessagebox.ShowMsgAsync(msg);
+                OnNotifyInformationHandle(msg);
                 return false;
             }
 
@@ -289,7 +290,7 @@ namespace Zennenex.Device.Euresys
                 // beside the executable.
                 case 7:
                 {
-                    // _lostCount is never incremented here, so every entry shows the same count.
+                    _lostCount++;
                     var log = Name + " Euresys Lost Frame " + _lostCount + "Time = " +
                               DateTime.Now.ToString("yyyyMMdd HHmmss.ffff");
                     Debug.WriteLine(log);
@@ -463,6 +464,7 @@ namespace Zennenex.Device.Euresys
         
         public void ResetFrameNum()
         {
+            _imgIndex = 0;
         }
 
         public bool TriggleEQ(ref string msg,ref double sheetResis)
