@@ -9,7 +9,8 @@ namespace Zennenex.WaferDetect.Common
         private static readonly BlockingCollection<string> Messages = new BlockingCollection<string>();
 
         /// <summary>
-        /// 提示框在同一个后台线程上依次弹出
+        /// 提示框在同一个后台线程上依次弹出: under Mono, boxes drawn on several threads at once
+        /// corrupt the drawing library's memory.
         /// </summary>
         static AsyncMessagebox()
         {
