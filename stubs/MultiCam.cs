@@ -60,6 +60,18 @@ namespace Euresys.MultiCam
             handle = Add(new Item());
         }
 
+        public static void Delete(uint handle)
+        {
+            var item = Get(handle);
+            if (item.Params.TryGetValue("Surface", out var surface))
+            {
+                Marshal.FreeHGlobal((IntPtr) Get((uint) surface).Params["SurfaceAddr"]);
+                Items.Remove((uint) surface);
+            }
+
+            Items.Remove(handle);
+        }
+
         public static void SetParam(uint handle, string name, string value)
         {
             var item = Get(handle);

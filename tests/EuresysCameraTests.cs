@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using Euresys.MultiCam;
@@ -67,6 +68,25 @@ namespace Zennenex.Device.EuresysCam.Tests
         private static string LogFile(string name)
         {
             return Path.Combine(Application.StartupPath, $"{name}_{DateTime.Now:yyyyMMdd}.txt");
+        }
+
+        /// <summary>
+        /// Waits for a log file, written on another task, to hold the text.
+        /// </summary>
+        private static bool LogHas(string name, string text)
+        {
+            for (var deadline = DateTime.Now.AddSeconds(5); DateTime.Now < deadline; Thread.Sleep(50))
+            {
+                try
+                {
+                    if (File.ReadAllText(LogFile(name)).Contains(text)) return true;
+                }
+                catch (IOException)
+                {
+                }
+            }
+
+            return false;
         }
 
         [Fact]
@@ -201,7 +221,17 @@ namespace Zennenex.Device.EuresysCam.Tests
             var infos = _infos.ToArray();
             Assert.StartsWith("Board2_A Euresys Lost Frame 1Time", infos[0]);
             Assert.StartsWith("Board2_A Euresys Lost Frame 2Time", infos[1]);
-            Assert.Contains(infos[1], File.ReadAllLines(LogFile("EuresysLog")));
+            Assert.True(LogHas("EuresysLog", infos[1]));
+
+            // A log file held by another writer is an error in the log file, not in the driver callback.
+            File.Delete(LogFile("Log"));
+            using (new FileStream(LogFile("EuresysLog"), FileMode.Open, FileAccess.Write, FileShare.None))
+            {
+                MC.LoseFrame();
+                Assert.True(LogHas("Log", "Error System.IO.IOException"));
+            }
+
+            Assert.StartsWith("Board2_A Euresys Lost Frame 3Time", _infos.Last());
         }
 
         [Fact]
@@ -212,11 +242,19 @@ namespace Zennenex.Device.EuresysCam.Tests
             Assert.True(_camera.GrabImg());
 
             Assert.True(_camera.DisposeDevice());
+            Assert.False(_camera.Connected);
             Assert.False(_camera.GrabImg());
             var other = new EuresysCamera();
             other.SetParameter(Config(EuresysCardType.Full, ChannelType.M));
             var msg = "";
             Assert.True(other.InitDevice(ref msg));
+
+            // Closed, the camera connects again with a new channel; the other's went with the driver.
+            Assert.True(_camera.InitDevice(ref msg));
+            Assert.True(_camera.GrabImg());
+            Assert.True(_camera.DisposeDevice());
+            Assert.True(other.DisposeDevice());
+            Assert.False(other.Connected);
         }
 
         [Fact]

@@ -25,6 +25,7 @@ namespace Zennenex.Device.Euresys
         /// </summary>
         private static volatile bool _isDriverInilized = false;
         private static readonly object SingleThreadLock = new object();
+        private static readonly object LostLogLock = new object();
 
         private ImgInfo _lastInfo;
         private int _imgIndex = 0;
@@ -191,6 +192,7 @@ namespace Zennenex.Device.Euresys
 
             try
             {
+                _channel = 0;
                 MC.Create("CHANNEL", out _channel);
                 MC.SetParam(_channel, "DriverIndex", _config.DeviceIndex);
                 MC.SetParam(_channel, "Connector", _config.Channel.ToString());
@@ -217,6 +219,7 @@ namespace Zennenex.Device.Euresys
             catch (MultiCamException ex)
             {
                 msg += ex.Message;
+                if (_channel != 0) MC.Delete(_channel);
                 AsyncMessagebox.ShowMsgAsync(msg);
                 OnNotifyInformationHandle(msg);
                 _isConnected = false;
@@ -296,10 +299,25 @@ namespace Zennenex.Device.Euresys
                     Debug.WriteLine(log);
                     var filepath = Application.StartupPath +
                                    $"\\{"EuresysLog"}_{DateTime.Now.ToString("yyyyMMdd")}.txt";
-                    using (var sw = new StreamWriter(filepath, true))
+                    // The file is shared by every camera: one writer at a time, on another task so
+                    // the callback is not blocked, and a write error goes to the log, not the driver.
+                    new TaskFactory().StartNew(() =>
                     {
-                        sw.WriteLine(log);
-                    }
+                        try
+                        {
+                            lock (LostLogLock)
+                            {
+                                using (var sw = new StreamWriter(filepath, true))
+                                {
+                                    sw.WriteLine(log);
+                                }
+                            }
+                        }
+                        catch (Exception e)
+                        {
+                            LogHelper.WriteLog(LogType.Error, e.ToString());
+                        }
+                    });
 
                     OnNotifyInformationHandle(log);
                     break;
@@ -314,7 +332,7 @@ namespace Zennenex.Device.Euresys
         }
 
         /// <summary>
-        /// Closes the shared driver for every instance, not only this one's channel.
+        /// Deletes this camera's channel, then closes the shared driver for every instance.
         /// </summary>
         public bool DisposeDevice()
         {
@@ -322,8 +340,10 @@ namespace Zennenex.Device.Euresys
             {
                 try
                 {
+                    if (_isConnected) MC.Delete(_channel);
                     MC.CloseDriver();
                     _isDriverInilized = false;
+                    _isConnected = false;
                     return true;
                 }
                 catch (MultiCamException ex)
@@ -334,6 +354,7 @@ namespace Zennenex.Device.Euresys
                 }
             }
 
+            _isConnected = false;
             return true;
         }
 
