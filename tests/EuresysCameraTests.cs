@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
@@ -70,23 +71,21 @@ namespace Zennenex.Device.EuresysCam.Tests
             return Path.Combine(Application.StartupPath, $"{name}_{DateTime.Now:yyyyMMdd}.txt");
         }
 
-        /// <summary>
-        /// Waits for a log file, written on another task, to hold the text.
-        /// </summary>
-        private static bool LogHas(string name, string text)
+        private static long LogLength(string name)
         {
-            for (var deadline = DateTime.Now.AddSeconds(5); DateTime.Now < deadline; Thread.Sleep(50))
-            {
-                try
-                {
-                    if (File.ReadAllText(LogFile(name)).Contains(text)) return true;
-                }
-                catch (IOException)
-                {
-                }
-            }
+            return File.Exists(LogFile(name)) ? new FileInfo(LogFile(name)).Length : 0;
+        }
 
-            return false;
+        /// <summary>
+        /// Waits for a log file, written on other tasks, to grow by the lines, then reads it once:
+        /// under Mono a reader open across two writes makes the second one fail.
+        /// </summary>
+        private static string LogAfter(string name, long from, params string[] lines)
+        {
+            var length = from + lines.Sum(line => Encoding.UTF8.GetByteCount(line + Environment.NewLine));
+            for (var deadline = DateTime.Now.AddSeconds(5); LogLength(name) < length && DateTime.Now < deadline;)
+                Thread.Sleep(50);
+            return File.ReadAllText(LogFile(name));
         }
 
         [Fact]
@@ -125,8 +124,9 @@ namespace Zennenex.Device.EuresysCam.Tests
         public void SettingsPanelShowsAndEditsTheConfig()
         {
             var panel = _camera.DeviceUI;
-            // The host shows the panel on its form; bindings take edits once the controls exist.
-            new Form {Controls = {panel}}.Show();
+            // Bindings take edits once the controls exist; they are not drawn, as Mono crashes when
+            // the message box thread draws at the same time.
+            panel.CreateControl();
             _camera.SetParameter(Config(EuresysCardType.DualBase, ChannelType.A));
 
             Assert.Equal(2m, ((NumericUpDown) ByTag(panel, "DeviceIndex")).Value);
@@ -215,20 +215,21 @@ namespace Zennenex.Device.EuresysCam.Tests
         {
             Assert.True(Connect());
             WaferCommon.IsAllLoaded = true;
+            var logged = LogLength("EuresysLog");
             MC.LoseFrame();
             MC.LoseFrame();
 
             var infos = _infos.ToArray();
             Assert.StartsWith("Board2_A Euresys Lost Frame 1Time", infos[0]);
             Assert.StartsWith("Board2_A Euresys Lost Frame 2Time", infos[1]);
-            Assert.True(LogHas("EuresysLog", infos[1]));
+            Assert.Contains(infos[1], LogAfter("EuresysLog", logged, infos[0], infos[1]));
 
             // A log file held by another writer is an error in the log file, not in the driver callback.
             File.Delete(LogFile("Log"));
             using (new FileStream(LogFile("EuresysLog"), FileMode.Open, FileAccess.Write, FileShare.None))
             {
                 MC.LoseFrame();
-                Assert.True(LogHas("Log", "Error System.IO.IOException"));
+                Assert.Contains("Error System.IO.IOException", LogAfter("Log", 0, "Error System.IO.IOException"));
             }
 
             Assert.StartsWith("Board2_A Euresys Lost Frame 3Time", _infos.Last());
