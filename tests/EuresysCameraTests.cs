@@ -73,7 +73,8 @@ namespace Zennenex.Device.EuresysCam.Tests
 
         private static long LogLength(string name)
         {
-            return File.Exists(LogFile(name)) ? new FileInfo(LogFile(name)).Length : 0;
+            var file = new FileInfo(LogFile(name));
+            return file.Exists ? file.Length : 0;
         }
 
         /// <summary>
