@@ -23,7 +23,7 @@ namespace Zennenex.Device.Euresys
         /// Shared by all instances: the MultiCam driver is opened once per process, guarded by
         /// double-checked locking on SingleThreadLock.
         /// </summary>
-        private static volatile bool _isDriverInilized = false;
+        private static volatile bool _isDriverInitialized = false;
         private static readonly object SingleThreadLock = new object();
         private static readonly object LostLogLock = new object();
 
@@ -88,16 +88,16 @@ namespace Zennenex.Device.Euresys
                 return false;
             }
 
-            if (!_isDriverInilized)
+            if (!_isDriverInitialized)
             {
                 lock (SingleThreadLock)
                 {
-                    if (!_isDriverInilized)
+                    if (!_isDriverInitialized)
                     {
                         try
                         {
                             MC.OpenDriver();
-                            _isDriverInilized = true;
+                            _isDriverInitialized = true;
                             // Runs only after a successful OpenDriver, so a failed open never sets
                             // the error log.
                             MC.SetParam(0x20000000u, "ErrorLog", "error.log");
@@ -115,7 +115,7 @@ namespace Zennenex.Device.Euresys
             }
 
             // Re-checked outside the lock so a failure seen by another thread also stops this one.
-            if (!_isDriverInilized)
+            if (!_isDriverInitialized)
             {
                 AsyncMessagebox.ShowMsgAsync(msg);
                 OnNotifyInformationHandle(msg);
@@ -204,10 +204,10 @@ namespace Zennenex.Device.Euresys
                 MC.SetParam(_channel, 393217u, "ON");
                 MC.SetParam(_channel, 393223u, "ON");
                 MC.SetParam(_channel, "ChannelState", "READY");
-                MC.GetParam(_channel, "BoardIdentifier", out string boardIdentifer);
+                MC.GetParam(_channel, "BoardIdentifier", out string boardIdentifier);
                 // Name is built before activation, e.g. board identifier plus "_A", and is used in
                 // every log line.
-                Name = $"{boardIdentifer}_{_config.Channel.ToString()}";
+                Name = $"{boardIdentifier}_{_config.Channel.ToString()}";
                 MC.SetParam(_channel, "ChannelState", "ACTIVE");
                 MC.GetParam(_channel, "ChannelState", out string state);
                 IsGrabbing = state == "ACTIVE";
@@ -336,13 +336,13 @@ namespace Zennenex.Device.Euresys
         /// </summary>
         public bool DisposeDevice()
         {
-            if (_isDriverInilized)
+            if (_isDriverInitialized)
             {
                 try
                 {
                     if (_isConnected) MC.Delete(_channel);
                     MC.CloseDriver();
-                    _isDriverInilized = false;
+                    _isDriverInitialized = false;
                     _isConnected = false;
                     return true;
                 }
