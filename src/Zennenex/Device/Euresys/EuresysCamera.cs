@@ -276,7 +276,7 @@ namespace Zennenex.Device.Euresys
                         Marshal.Copy(surfaceAddr, imgInfo.ImgBytes, 0, imgInfo.ImgBytes.Length);
                         // Host delivery runs on another task so the callback is not blocked;
                         // delivery order across frames is not guaranteed.
-                        Task task = new TaskFactory().StartNew(() => { OnImageArrivedHandle(imgInfo); });
+                        new TaskFactory().StartNew(() => { OnImageArrivedHandle(imgInfo); });
 
                         _imgIndex++;
                     }
