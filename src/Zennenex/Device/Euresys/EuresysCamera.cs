@@ -298,7 +298,7 @@ namespace Zennenex.Device.Euresys
                               DateTime.Now.ToString("yyyyMMdd HHmmss.ffff");
                     Debug.WriteLine(log);
                     var filepath = Application.StartupPath +
-                                   $"\\{"EuresysLog"}_{DateTime.Now.ToString("yyyyMMdd")}.txt";
+                                   $"\\EuresysLog_{DateTime.Now.ToString("yyyyMMdd")}.txt";
                     // The file is shared by every camera: one writer at a time, on another task so
                     // the callback is not blocked, and a write error goes to the log, not the driver.
                     new TaskFactory().StartNew(() =>
